@@ -1,0 +1,43 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MoneyButtonCheck : MonoBehaviour
+{
+    Button Money;
+    Text texto;
+
+    public DateTime Current, TimeDiff1;
+
+    void Start()
+    {
+        texto = GetComponentInChildren<Text>();
+        Money = GetComponent<Button>();
+
+        // Countdown target is midnight starting tomorrow, fixed when the button starts.
+        TimeDiff1 = DateTime.Today.AddDays(1);
+    }
+    
+    void Update()
+    {
+        // Current time cut to whole seconds, so the countdown text has no fractional part.
+        Current = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+
+        TimeSpan TimeDiff = Current - GameManager.GM.Last;
+
+        TimeSpan Timer = TimeDiff1 - Current;
+
+        // Only the day of month is compared with the last claim.
+        if (Current.Day != GameManager.GM.Last.Day)
+        {
+            Money.interactable = true;
+            texto.text = "FREE COINS";
+        }
+
+        else if (Current.Day == GameManager.GM.Last.Day)
+        {
+            Money.interactable = false;
+            texto.text = "FREE COINS \n" + Timer;
+        }
+    }
+}
