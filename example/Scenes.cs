@@ -14,6 +14,7 @@ public static class Scenes
 {
     public const int DebrisLayer = 12;
     public const int KnifeLayer = 15;
+    public const int FloorLayer = 8;
 
     // Each button's click target, found by name when pressed; null is the button itself.
     public static readonly Dictionary<GameObject, string> ClickTargets = new Dictionary<GameObject, string>();
@@ -163,7 +164,7 @@ public static class Scenes
         {
             knives[i] = Make("Knife" + i, null, typeof(BoxCollider), typeof(Rigidbody), typeof(Knife));
             knives[i].tag = "Axe";
-            Box(knives[i], Vector3.zero, new Vector3(0.1f, 0.6f, 0.1f));
+            Box(knives[i], Vector3.zero, new Vector3(0.06f, 0.5f, 0.06f));
             knives[i].GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
             Host.Prefab(knives[i]);
         }
@@ -188,7 +189,10 @@ public static class Scenes
         spawner.Wheel4Prefab = new[] { Wheel(broken, null, burst) };
         spawner.Wheel5Prefab = new[] { Wheel(broken, null, burst) };
 
+        // A knife knocked off a stuck one falls through the wheel to the floor.
+        Physics.IgnoreLayerCollision(KnifeLayer, 0);
         FloorKnife floor = Make("Floor", null, typeof(BoxCollider), typeof(FloorKnife)).GetComponent<FloorKnife>();
+        floor.gameObject.layer = FloorLayer;
         Place(floor.gameObject, new Vector3(0, -3, 0), new Vector3(20, 1, 20));
         floor.feedback = round.Feedback;
         Shop(round, typeof(WeaponsMenu1), typeof(BuyWeapon1), 5, thrower);
@@ -198,7 +202,7 @@ public static class Scenes
     static GameObject Wheel(GameObject broken, string pickup, GameObject burst)
     {
         GameObject wheel = Make("Wheel", null, typeof(BoxCollider), typeof(Wheel));
-        Box(wheel, Vector3.zero, new Vector3(1.6f, 1.6f, 0.3f));
+        Box(wheel, Vector3.zero, new Vector3(2.4f, 2.4f, 0.3f));
         wheel.transform.rotation = Quaternion.Euler(0, -90, 0);
         Wheel w = wheel.GetComponent<Wheel>();
         w.FinalPoint = Vector3.zero;
@@ -211,7 +215,7 @@ public static class Scenes
         {
             GameObject item = Make(pickup, wheel, typeof(BoxCollider), typeof(Rigidbody), typeof(Destructible));
             item.tag = pickup;
-            item.transform.localPosition = new Vector3(0, 1.3f, 0);
+            item.transform.localPosition = new Vector3(0, 1.7f, 0);
             Box(item, Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f));
             item.GetComponent<BoxCollider>().isTrigger = true;
             item.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;

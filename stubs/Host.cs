@@ -72,6 +72,7 @@ namespace UnityEngine
             Time.time = fixedTime = 0;
             Physics.gravity = new Vector3(0, -9.81f, 0);
             Physics.touching.Clear();
+            Physics.ignored = new bool[32, 32];
         }
 
         public static void Frame(float seconds)

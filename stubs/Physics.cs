@@ -98,6 +98,13 @@ namespace UnityEngine
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         internal static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
+        internal static bool[,] ignored = new bool[32, 32];
+
+        // The project's layer collision matrix.
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            ignored[layer1, layer2] = ignored[layer2, layer1] = ignore;
+        }
 
         static List<Collider> Colliders()
         {
@@ -149,18 +156,28 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Rigidbody a = Body(colliders[i]), b = Body(colliders[j]);
-                    if ((a == null && b == null) || a == b || !Overlap(bounds[i], bounds[j])) continue;
+                    if ((a == null && b == null) || a == b || ignored[colliders[i].gameObject.layer, colliders[j].gameObject.layer] || !Overlap(bounds[i], bounds[j])) continue;
                     Tuple<Collider, Collider> pair = Tuple.Create(colliders[i], colliders[j]);
                     now.Add(pair);
                     if (!touching.Contains(pair)) started.Add(pair);
                 }
             }
             touching = now;
+            // The deepest pair touched first in the step, so its messages go first.
+            started.Sort((p, q) => Depth(q).CompareTo(Depth(p)));
             foreach (Tuple<Collider, Collider> pair in started)
             {
                 Deliver(pair.Item1, pair.Item2);
                 Deliver(pair.Item2, pair.Item1);
             }
+        }
+
+        static float Depth(Tuple<Collider, Collider> pair)
+        {
+            Bounds a = pair.Item1.WorldBounds(), b = pair.Item2.WorldBounds();
+            float depth = float.MaxValue;
+            for (int axis = 0; axis < 3; axis++) depth = Math.Min(depth, Math.Min(Get(a.max, axis) - Get(b.min, axis), Get(b.max, axis) - Get(a.min, axis)));
+            return depth;
         }
 
         static void Deliver(Collider self, Collider other)
