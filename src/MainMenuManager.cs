@@ -149,6 +149,25 @@ public class MainMenuManager : MonoBehaviour
 
     }
 
+    // TutorialUI's button: marks this mode's tutorial done, saves and starts the round
+    public void TutorialDone()
+    {
+        if (SceneManager.GetActiveScene() == SceneManager.GetSceneByName("KnifeIt"))
+        {
+            GameManager.GM.TutorialKnife = true;
+        }
+        if (SceneManager.GetActiveScene() == SceneManager.GetSceneByName("ChopIt"))
+        {
+            GameManager.GM.TutorialChop = true;
+        }
+        if (SceneManager.GetActiveScene() == SceneManager.GetSceneByName("CrushIt"))
+        {
+            GameManager.GM.TutorialSmash = true;
+        }
+        GameManager.GM.Save();
+        StartGame();
+    }
+
     private void SG()
     {
         // load in-game UI

@@ -57,6 +57,7 @@ public class MenuManager : MonoBehaviour
     // shop on MenuUI
     public void ShowShopUI()
     {
+        ShopUI.SetActive(true);
         SoundManager.instance.PlayButtonSound();
     }
 

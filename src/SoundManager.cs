@@ -35,6 +35,13 @@ public class SoundManager : MonoBehaviour
         IntroSoundtrack();
     }
 
+    // Applies the saved sound and music flags to the mixer once, at the levels SoundVol and MusicVol use.
+    private void Start()
+    {
+        MasterMixer.SetFloat("SoundsVolume", GameManager.GM.Sound ? -15f : -80f);
+        MasterMixer.SetFloat("MusicVolume", GameManager.GM.Music ? 0f : -80f);
+    }
+
     private void Update()
     {
         // Read every frame so the toggles below decide from the mixer's current levels.

@@ -190,6 +190,7 @@ public class Wheel : MonoBehaviour
         GameManager.GM.KnifeScore++;
         GameManager.GM.Coins++;
         MainMenuManager.instance.CoinsEarn++;
+        KnifePlayer.player.coins.Coins++;
         SoundManager.instance.PlayCutSound();
         // Freed knives are retagged so they no longer count as hits on the next wheel.
         foreach(Transform child in this.transform)
