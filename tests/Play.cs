@@ -109,3 +109,16 @@ static class Play
         Session.Wait(0.2f);
     }
 }
+
+static class Fields
+{
+    public static object Get(object target, string name)
+    {
+        return target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
+    }
+
+    public static void Set(object target, string name, object value)
+    {
+        target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
+    }
+}
