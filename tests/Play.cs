@@ -36,6 +36,7 @@ static class Play
     public static void Press(string name, string method)
     {
         Assert.Equal("", Session.Press(name, method, null));
+        Assert.Empty(Host.Errors);
     }
 
     public static bool Active(string name)
@@ -86,6 +87,7 @@ static class Play
         }
         Session.Tap();
         Session.Wait(0.5f);
+        Assert.Empty(Host.Errors);
     }
 
     static bool Coming(Transform spawner)
@@ -107,6 +109,7 @@ static class Play
             Host.Frame(Session.FrameTime);
         }
         Session.Wait(0.2f);
+        Assert.Empty(Host.Errors);
     }
 }
 
