@@ -244,7 +244,6 @@ public static class Scenes
 
         mm.GameUI = r.GameUI = Make("GameUI", canvas);
         Flexible(mm.GameUI);
-        mm.coins = Label("Coins", mm.GameUI, "0").AddComponent<CoinsEarned>();
         r.Heart = Make("Heart", mm.GameUI, typeof(Image));
         r.X1 = Make("X1", mm.GameUI, typeof(Image));
         r.X2 = Make("X2", mm.GameUI, typeof(Image));
@@ -261,6 +260,7 @@ public static class Scenes
         Button("ReviveButton", mm.SecondChanceUI, "Canvas");
         Button("NoThanksButton", mm.SecondChanceUI, "Canvas");
         mm.GameOverUI = r.GameOverUI = Make("GameOverUI", canvas);
+        mm.coins = Label("Coins", mm.GameOverUI, "0").AddComponent<CoinsEarned>();
         Button("DoubleCoinsButton", mm.GameOverUI, "Canvas");
         Button("RestartButton", mm.GameOverUI, "Canvas");
         Button("HomeButton", mm.GameOverUI, null).AddComponent<Menu>();

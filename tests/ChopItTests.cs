@@ -23,7 +23,7 @@ public class ChopItTests
         Play.Strike();
         Assert.Equal(1, GameManager.GM.ChopScore);
         Assert.Equal(1, GameManager.GM.Coins);
-        Assert.Equal("1", Play.Text("Coins"));
+        Assert.Equal(1, MainMenuManager.instance.coins.Coins);
         Assert.Single(Host.Objects, o => o.name == "right side");
         ParticleSystem juice = Play.Get<ParticleSystem>("Juice");
         Assert.Equal(30, juice.particleCount);

@@ -13,7 +13,7 @@ public class CrushItTests
         Play.Strike();
         Assert.Equal(1, GameManager.GM.SmashScore);
         Assert.Equal("1", Play.Text("Score"));
-        Assert.Equal("1", Play.Text("Coins"));
+        Assert.Equal(1, MainMenuManager.instance.coins.Coins);
         Assert.False(plank.GetComponent<MeshRenderer>().enabled);
         GameObject broken = GameObject.Find("Broken");
         Assert.Null(broken.transform.parent);

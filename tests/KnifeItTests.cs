@@ -27,11 +27,11 @@ public class KnifeItTests
         Assert.Equal(1, GameManager.GM.KnifeScore);
         Assert.Equal(1, GameManager.GM.Coins);
         Assert.Equal("1", Play.Text("Score"));
-        Assert.Equal("1", Play.Text("Coins"));
 
         Play.Lives = -1;
         Session.Wait(1.2f);
         Assert.Equal("1", Play.Text("HighScore"));
+        Assert.Equal("1", Play.Text("Coins"));
         Play.Press("RestartButton", "Restart");
         Assert.Equal("BEST: 1", Play.Text("Best"));
     }

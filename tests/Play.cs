@@ -63,7 +63,10 @@ static class Play
     // From the menu into a running round of the mode, with only the named items spawned.
     public static void Round(string mode, params string[] items)
     {
-        Press(mode + "Button", mode);
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != mode)
+        {
+            Press(mode + "Button", mode);
+        }
         if (items.Length > 0)
         {
             ObjectSpawner spawner = Get<ObjectSpawner>("Spawner");
