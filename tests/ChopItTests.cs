@@ -61,7 +61,7 @@ public class ChopItTests
     }
 
     [Fact]
-    public void BadStrikesCostALifeThenEndTheRoundWithAShake()
+    public void BadStrikesCostALifeThenEndTheRound()
     {
         Play.Start();
         Play.Round("ChopIt", "GameOver");
@@ -73,12 +73,9 @@ public class ChopItTests
         Assert.Null(Play.Get<Image>("Emoji").sprite);
 
         GameManager.GM.Emoji = true;
-        Transform cam = GameObject.Find("Main Camera").transform;
-        Vector3 rest = cam.localPosition;
         Play.Strike();
         Assert.Contains(Play.Get<Image>("Emoji").sprite.name, new[] { "Oops", "Ouch" });
         Assert.Equal("Feedback", Play.Get<Animator>("Emoji").playing);
-        Assert.Equal(rest, cam.localPosition);
         Session.Wait(1);
         Assert.True(Play.Active("GameOverUI"));
         Assert.False(Play.Active("SecondChanceUI"));

@@ -66,8 +66,13 @@ public class RoundTests
         Play.Start();
         Play.Round("ChopIt");
         GameManager.GM.ChopScore = 4;
+        Transform cam = GameObject.Find("Main Camera").transform;
+        Vector3 rest = cam.localPosition;
         Session.Tap();
-        Session.Wait(1.5f);
+        Session.Wait(0.25f);
+        Assert.NotEqual(rest, cam.localPosition);
+        Session.Wait(1.25f);
+        Assert.Equal(rest, cam.localPosition);
         Assert.True(Play.Active("GameOverUI"));
 
         Play.Press("RestartButton", "Restart");
