@@ -101,9 +101,7 @@ public static class Scenes
         cutter.explosionLayer = 1 << DebrisLayer;
         cutter.particles = Make("Juice", null, typeof(ParticleSystem));
         cutter.menu = round.Manager;
-        cutter.heart = round.Heart; cutter.X1 = round.X1; cutter.X2 = round.X2; cutter.X3 = round.X3;
-        cutter.Timebar = round.Timebar; cutter.fillerImage = round.BonusBar; cutter.fillerTime = round.TimeFill;
-        cutter.feedback = round.Feedback; cutter.coins = round.Manager.coins;
+        Wire(cutter, round);
         cutter.KnifeModels = Models("Knife", player, 7);
 
         Table();
@@ -135,9 +133,7 @@ public static class Scenes
         crusher.ExplosionFroce = 5;
         crusher.explosionLayer = 1 << DebrisLayer;
         crusher.menu = round.Manager;
-        crusher.heart = round.Heart; crusher.X1 = round.X1; crusher.X2 = round.X2; crusher.X3 = round.X3;
-        crusher.Timebar = round.Timebar; crusher.fillerImage = round.BonusBar; crusher.fillerTime = round.TimeFill;
-        crusher.feedback = round.Feedback; crusher.coins = round.Manager.coins;
+        Wire(crusher, round);
         crusher.CrusherModels = Models("Crusher", player, 8);
 
         Table();
@@ -173,9 +169,7 @@ public static class Scenes
         KnifePlayer thrower = player.GetComponent<KnifePlayer>();
         thrower.Knife = knives[0];
         thrower.KnifeModels = knives;
-        thrower.heart = round.Heart; thrower.X1 = round.X1; thrower.X2 = round.X2; thrower.X3 = round.X3;
-        thrower.Timebar = round.Timebar; thrower.fillerImage = round.BonusBar; thrower.fillerTime = round.TimeFill;
-        thrower.feedback = round.Feedback; thrower.coins = round.Manager.coins;
+        Wire(thrower, round);
         KnifeModel display = Make("KnifeDisplay", null, typeof(KnifeModel)).GetComponent<KnifeModel>();
         display.Knives = Models("KnifeModel", display.gameObject, 5);
 
@@ -282,6 +276,20 @@ public static class Scenes
         r.Feedback.GoodFeedback = Sprites("Great", "Cool", "Awesome");
         r.Feedback.BadFeedback = Sprites("Oops", "Ouch");
         return r;
+    }
+
+    // The life icons, bars, feedback and coins label each player script shows.
+    static void Wire(Component player, Round round)
+    {
+        Set(player, "heart", round.Heart);
+        Set(player, "X1", round.X1);
+        Set(player, "X2", round.X2);
+        Set(player, "X3", round.X3);
+        Set(player, "Timebar", round.Timebar);
+        Set(player, "fillerImage", round.BonusBar);
+        Set(player, "fillerTime", round.TimeFill);
+        Set(player, "feedback", round.Feedback);
+        Set(player, "coins", round.Manager.coins);
     }
 
     // The weapon shop: carousel with models, prices and buy buttons, and its arrows.
