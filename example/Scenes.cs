@@ -85,7 +85,6 @@ public static class Scenes
     static void ChopIt()
     {
         Round round = GameScene();
-        Fill(round.Fade, "Best", null);
 
         GameObject player = Make("Player", null, typeof(Rigidbody), typeof(BoxCollider), typeof(Cutter));
         player.GetComponent<Rigidbody>().isKinematic = true;
