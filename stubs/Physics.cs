@@ -83,15 +83,12 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public Collider collider { get; internal set; }
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
         public Transform transform { get { return collider.transform; } }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -184,7 +181,7 @@ namespace UnityEngine
         {
             if (self.destroyed || other.destroyed) return;
             bool trigger = self.isTrigger || other.isTrigger;
-            Collision collision = new Collision { gameObject = other.gameObject, collider = other };
+            Collision collision = new Collision { gameObject = other.gameObject };
             List<GameObject> receivers = new List<GameObject> { self.gameObject };
             Rigidbody rb = Body(self);
             if (rb != null && rb.gameObject != self.gameObject) receivers.Add(rb.gameObject);
@@ -226,7 +223,7 @@ namespace UnityEngine
                 }
                 if (inside || miss || near > far || near >= best) continue;
                 best = near;
-                hit = new RaycastHit { collider = c, point = origin + d * near, distance = near };
+                hit = new RaycastHit { collider = c };
             }
             return hit.collider != null;
         }
