@@ -97,13 +97,17 @@ public static class Session
         return "";
     }
 
-    // The scene, the coins, each active panel of the canvas with its active parts, and every
+    // The scene, the coins, the mixer's levels, each active panel of the canvas with its active parts, and every
     // visible text other than a button's own name.
     public static string Show()
     {
         StringBuilder s = new StringBuilder();
         s.Append("scene " + SceneManager.GetActiveScene().name + "\n");
         s.Append("coins " + GameManager.GM.Coins + "\n");
+        float sounds, music;
+        SoundManager.instance.MasterMixer.GetFloat("SoundsVolume", out sounds);
+        SoundManager.instance.MasterMixer.GetFloat("MusicVolume", out music);
+        s.Append("sounds " + sounds + " dB, music " + music + " dB\n");
         GameObject canvas = GameObject.Find("Canvas");
         if (canvas != null)
         {
