@@ -109,7 +109,7 @@ public static class Scenes
         floor.feedback = round.Feedback;
         floor.player = cutter;
 
-        Spawner(round, false, Item("Plank", "Object", new Color(0.6f, 0.4f, 0.2f), false, false), Item("Orange", "Object", new Color(1, 0.5f, 0), true, false),
+        Spawner(round, Item("Plank", "Object", new Color(0.6f, 0.4f, 0.2f), false, false), Item("Orange", "Object", new Color(1, 0.5f, 0), true, false),
             Item("Time", "Time", Color.cyan, false, false), Item("1UP", "1UP", Color.green, false, false), Item("GameOver", "GameOver", new Color(1, 0, 0), false, false));
         Shop(round, typeof(ChopWeaponsMenu), typeof(BuyWeaponChop), 7, cutter);
     }
@@ -141,7 +141,7 @@ public static class Scenes
         floor.feedback = round.Feedback;
         floor.player = crusher;
 
-        Spawner(round, true, Item("Plank", "Object", new Color(0.6f, 0.4f, 0.2f), false, true), Item("Time", "Time", Color.cyan, false, true),
+        Spawner(round, Item("Plank", "Object", new Color(0.6f, 0.4f, 0.2f), false, true), Item("Time", "Time", Color.cyan, false, true),
             Item("1UP", "1UP", Color.green, false, true), Item("GameOver", "GameOver", new Color(1, 0, 0), false, true), Item("Bomb", "Bomb", new Color(0, 0, 0), false, true));
         Shop(round, typeof(WeaponsMenu), typeof(BuyWeapon), 8, crusher);
     }
@@ -324,7 +324,7 @@ public static class Scenes
         Place(table, new Vector3(5.048f, 0.5f, -1), new Vector3(3, 0.53f, 11.8f));
     }
 
-    static void Spawner(Round round, bool crush, params GameObject[] prefabs)
+    static void Spawner(Round round, params GameObject[] prefabs)
     {
         ObjectSpawner spawner = Make("Spawner", null, typeof(ObjectSpawner)).GetComponent<ObjectSpawner>();
         spawner.transform.position = new Vector3(5.048f, 1.015f, 4);

@@ -126,8 +126,6 @@ namespace UnityEngine
         internal List<Component> components = new List<Component>();
         Transform ownTransform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] componentTypes)
         {
             this.name = name;
