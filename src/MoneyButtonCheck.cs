@@ -27,14 +27,14 @@ public class MoneyButtonCheck : MonoBehaviour
 
         TimeSpan Timer = TimeDiff1 - Current;
 
-        // Only the day of month is compared with the last claim.
-        if (Current.Day != GameManager.GM.Last.Day)
+        // The whole date is compared with the last claim.
+        if (Current.Date != GameManager.GM.Last.Date)
         {
             Money.interactable = true;
             texto.text = "FREE COINS";
         }
 
-        else if (Current.Day == GameManager.GM.Last.Day)
+        else if (Current.Date == GameManager.GM.Last.Date)
         {
             Money.interactable = false;
             texto.text = "FREE COINS \n" + Timer;

@@ -49,10 +49,15 @@ public class MenuTests
         Assert.Equal("FreeCoins is not interactable\n", Session.Press("FreeCoins", "ShowMoneyVideo", null));
         Assert.Equal(100, GameManager.GM.Coins);
 
-        GameManager.GM.Last = DateTime.Now.AddDays(-1);
+        // A claim on the same day of an earlier month (one or two back, whichever has today's day).
+        DateTime monthAgo = DateTime.Now.AddMonths(-1);
+        if (monthAgo.Day != DateTime.Now.Day) monthAgo = DateTime.Now.AddMonths(-2);
+        GameManager.GM.Last = monthAgo;
         Session.Wait(0.1f);
         Assert.True(Play.Get<Button>("FreeCoins").interactable);
         Assert.Equal("FREE COINS", Play.Text("FreeCoins"));
+        Play.Press("FreeCoins", "ShowMoneyVideo");
+        Assert.Equal(200, GameManager.GM.Coins);
     }
 
     [Fact]
