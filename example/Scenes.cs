@@ -347,11 +347,6 @@ public static class Scenes
         for (int x = 0; x < 128; x++) for (int y = 0; y < 128; y++) texture.SetPixel(x, y, color);
         item.GetComponent<MeshRenderer>().material.mainTexture = texture;
         if (tag == "Object") item.AddComponent<Vegetable>().Juice = juice;
-        // A bomb's explosion goes first: it leaves before the broken model shows.
-        if (tag == "Bomb")
-        {
-            Make("Explosion", item, typeof(Destroyed)).SetActive(false);
-        }
         if (broken)
         {
             GameObject pieces = Make("Broken", item, typeof(BoxCollider), typeof(Rigidbody), typeof(Destroyed));

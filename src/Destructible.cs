@@ -38,7 +38,11 @@ public class Destructible : MonoBehaviour
 			transform.GetChild(0).gameObject.transform.parent = null;
 		}
 		transform.GetComponent<MeshRenderer>().enabled = false;
-		transform.GetChild(0).gameObject.SetActive(true);
+		// A bomb's broken model has already left, so it may have no child now.
+		if (transform.childCount > 0)
+        {
+			transform.GetChild(0).gameObject.SetActive(true);
+		}
 		if(transform.gameObject.tag == "Object")
         {
 			transform.GetChild(0).gameObject.transform.parent = null;

@@ -30,7 +30,9 @@ public class CrushItTests
         Play.Strike();
         Assert.Equal(0, Play.Lives);
         Assert.Contains(SoundManager.instance.Explosion, SoundManager.instance.sourceSounds.oneShots);
-        Assert.True(GameObject.Find("Broken").activeSelf);
+        GameObject broken = GameObject.Find("Broken");
+        Assert.True(broken.activeSelf);
+        Assert.Null(broken.transform.parent);
         Play.Strike();
         Session.Wait(1);
         Assert.True(Play.Active("GameOverUI"));
