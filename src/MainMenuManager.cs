@@ -309,14 +309,15 @@ public class MainMenuManager : MonoBehaviour
     // display life count, enable life counter
     public void Revive()
     {
-        // Unlike Unpause, time scale stays 0 from SC here, so the countdown is driven by unscaled
-        // time.
+        // As in Unpause, time runs again during the countdown (SC set it to 0), so RV is called
+        // after 3 s; play stays off until RV sets GameWorking.
         Invoke("RV", 3f);
         Timer.GetComponent<Timer>().TimerInt = 3;
         Timer.SetActive(true);
         SecondChanceUI.SetActive(false);
         GameManager.GM.Timer = 0;
         GameManager.GM.Slow = false;
+        Time.timeScale = 1;
 
     }
 
