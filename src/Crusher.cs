@@ -167,15 +167,14 @@ public class Crusher : MonoBehaviour {
 			if (Fill >= 1)
             {
 				// Filling the meter grants a life at zero; at one life it switches hits to 3 coins
-				// instead. The first branch raises the count to 1, so the second one then runs as
-				// well and sets Coin.
+				// instead.
 				if (MainMenuManager.instance.AdditionalChance == 0)
 				{
 					MainMenuManager.instance.AdditionalChance++;
 					SoundManager.instance.PlayLifeSound();
 					Coin = false;
 				}
-				if (MainMenuManager.instance.AdditionalChance == 1)
+				else if (MainMenuManager.instance.AdditionalChance == 1)
 				{
 					SoundManager.instance.PlayLifeSound();
 					Coin = true;

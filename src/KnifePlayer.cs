@@ -153,9 +153,8 @@ public class KnifePlayer : MonoBehaviour
                         SoundManager.instance.PlayLifeSound();
                         Coin = false;
                     }
-                    // This runs right after the increment above, so a 0 becomes 1 and also takes
-                    // this branch in the same frame.
-                    if (MainMenuManager.instance.AdditionalChance == 1)
+                    // A life just granted from 0 does not also set Coin.
+                    else if (MainMenuManager.instance.AdditionalChance == 1)
                     {
                         SoundManager.instance.PlayLifeSound();
                         Coin = true;

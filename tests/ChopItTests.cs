@@ -97,19 +97,24 @@ public class ChopItTests
     [Fact]
     public void TwentyCutsFillTheBonusBarForALifeThenTripleCoins()
     {
-        Play.Start();
-        Play.Round("ChopIt", "Plank");
-        MainMenuManager.instance.spawner.Delay = 1;
-        for (int cut = 1; cut <= 20; cut++)
+        // With no life held the full bar gives one; with one held it gives triple coins.
+        foreach (int lives in new[] { 0, 1 })
         {
+            Play.Start();
+            Play.Round("ChopIt", "Plank");
+            MainMenuManager.instance.spawner.Delay = 1;
+            Play.Lives = lives;
+            for (int cut = 1; cut <= 20; cut++)
+            {
+                Play.Strike();
+                if (cut == 5) Assert.Contains(Play.Get<Image>("Emoji").sprite.name, new[] { "Great", "Cool", "Awesome" });
+            }
+            Assert.Equal(20, GameManager.GM.ChopScore);
+            Assert.Equal(1, Play.Lives);
+            Assert.Equal(Color.yellow.r, Play.Get<Image>("BonusBar").color.r);
+            int coins = GameManager.GM.Coins;
             Play.Strike();
-            if (cut == 5) Assert.Contains(Play.Get<Image>("Emoji").sprite.name, new[] { "Great", "Cool", "Awesome" });
+            Assert.Equal(coins + (lives == 0 ? 1 : 3), GameManager.GM.Coins);
         }
-        Assert.Equal(20, GameManager.GM.ChopScore);
-        Assert.Equal(1, Play.Lives);
-        Assert.Equal(Color.yellow.r, Play.Get<Image>("BonusBar").color.r);
-        int coins = GameManager.GM.Coins;
-        Play.Strike();
-        Assert.Equal(coins + 3, GameManager.GM.Coins);
     }
 }

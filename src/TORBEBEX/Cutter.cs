@@ -131,10 +131,9 @@ namespace TORBEBEX {
                         SoundManager.instance.PlayLifeSound();
                         Coin = false;
                     }
-                    // This runs after the block above, so a life just granted from 0 also matches
-                    // here. Coin ends up true whenever the count is exactly 1 after this step, and
-                    // it stays true through the whole bonus.
-                    if (MainMenuManager.instance.AdditionalChance == 1) {
+                    // Only a life held before the bar filled sets Coin, and it stays true through
+                    // the whole bonus.
+                    else if (MainMenuManager.instance.AdditionalChance == 1) {
                         SoundManager.instance.PlayLifeSound();
                         Coin = true;
                     }
