@@ -172,8 +172,20 @@ public class GameManager : MonoBehaviour {
 			// Limits deserialization to PlayerData, bool[] and DateTime; any other type throws.
 			bf.Binder = new PlayerDataBinder();
 			FileStream file = File.Open(Application.persistentDataPath + "/playerInfo.dat", FileMode.Open);
-			PlayerData data = (PlayerData)bf.Deserialize(file);
-			file.Close();
+			PlayerData data;
+			try
+			{
+				data = (PlayerData)bf.Deserialize(file);
+			}
+			catch (SerializationException)
+			{
+				// A refused or broken file is not loaded; Awake then saves the current values over it.
+				return;
+			}
+			finally
+			{
+				file.Close();
+			}
 
 			ChopItHigh = data.ChopItHigh;
 			SmashItHigh = data.SmashItHigh;

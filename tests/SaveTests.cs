@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
@@ -56,8 +55,11 @@ public class SaveTests
         string folder = Directory.CreateTempSubdirectory().FullName;
         Write(folder, new List<int> { 500 });
         Play.Start(folder);
-        Assert.Contains(Host.Errors, e => e is SerializationException);
+        Assert.Empty(Host.Errors);
         Assert.Equal(0, GameManager.GM.Coins);
+        // The file was saved over, so a round starts (StartGame loads it again).
+        Play.Round("ChopIt");
+        Assert.True(MainMenuManager.instance.GameWorking);
     }
 
     static void Write(string folder, object data)
