@@ -14,7 +14,7 @@ public class MoneyButtonCheck : MonoBehaviour
         texto = GetComponentInChildren<Text>();
         Money = GetComponent<Button>();
 
-        // Countdown target is midnight starting tomorrow, fixed when the button starts.
+        // Countdown target is midnight starting tomorrow; Update moves it on with the date.
         TimeDiff1 = DateTime.Today.AddDays(1);
     }
     
@@ -25,6 +25,7 @@ public class MoneyButtonCheck : MonoBehaviour
 
         TimeSpan TimeDiff = Current - GameManager.GM.Last;
 
+        TimeDiff1 = Current.Date.AddDays(1);
         TimeSpan Timer = TimeDiff1 - Current;
 
         // The whole date is compared with the last claim.
