@@ -439,7 +439,7 @@ namespace TORBEBEX {
                                 particles.transform.position = hit.transform.position;
 
                                 ParticleSystem.EmitParams emitOverrides = new ParticleSystem.EmitParams();
-                                emitOverrides.startColor = (Color32)myColor;
+                                emitOverrides.startColor = myColor;
 
                                 particles.GetComponent<ParticleSystem>().Emit(emitOverrides, 30);
 
@@ -740,7 +740,7 @@ namespace TORBEBEX {
         /// first so the force applies. The 0.25 upward modifier lifts the pieces.
         /// </summary>
         void Explosion(Vector3 explosionPoint) {
-            hitColliders = Physics.OverlapSphere(explosionPoint, BlastRadius, (int)explosionLayer);
+            hitColliders = Physics.OverlapSphere(explosionPoint, BlastRadius, explosionLayer);
 
             foreach (Collider hit in hitColliders) {
 
