@@ -251,7 +251,7 @@ public class Crusher : MonoBehaviour {
 					// a 1920 px screen the limit is 96 px.
 					if (Mathf.Abs(y) <= 0.05f * Screen.height && Mathf.Abs(x) <= 0.05f * Screen.height)
                     {
-						if (Time.timeScale > 0 && Time.timeScale > 0 && MainMenuManager.instance.AdditionalChance >= 0 && MainMenuManager.instance.GameWorking)
+						if (Time.timeScale > 0 && MainMenuManager.instance.AdditionalChance >= 0 && MainMenuManager.instance.GameWorking)
 						{
 							Stopped = false;
 							Up = false;

@@ -258,7 +258,7 @@ namespace TORBEBEX {
                     if (Mathf.Abs(y) <= 0.05f * Screen.height && Mathf.Abs(x) <= 0.05f * Screen.height) {
                         // A strike starts only while time runs, the run is active and the life
                         // count is not negative.
-                        if (Time.timeScale > 0 && MainMenuManager.instance.AdditionalChance >= 0 && Time.timeScale > 0 && MainMenuManager.instance.GameWorking) {
+                        if (Time.timeScale > 0 && MainMenuManager.instance.AdditionalChance >= 0 && MainMenuManager.instance.GameWorking) {
                             Stopped = false;
                             Up = false;
                             Down = true;
@@ -273,7 +273,7 @@ namespace TORBEBEX {
                     //swipe
                     if (Mathf.Abs(y) > Mathf.Abs(x) && Mathf.Abs(y) > 0.1f * Screen.height) {
                         if (y >= 0.05f * Screen.height) {
-                            if (Time.timeScale > 0 && MainMenuManager.instance.AdditionalChance >= 0 && Time.timeScale > 0 && MainMenuManager.instance.GameWorking) {
+                            if (Time.timeScale > 0 && MainMenuManager.instance.AdditionalChance >= 0 && MainMenuManager.instance.GameWorking) {
                                 Stopped = false;
                                 Up = false;
                                 Down = true;
@@ -284,7 +284,7 @@ namespace TORBEBEX {
                             }
                         } else if (y <= -0.05f * Screen.height) {
 
-                            if (Time.timeScale > 0 && MainMenuManager.instance.AdditionalChance >= 0 && Time.timeScale > 0 && MainMenuManager.instance.GameWorking) {
+                            if (Time.timeScale > 0 && MainMenuManager.instance.AdditionalChance >= 0 && MainMenuManager.instance.GameWorking) {
                                 Stopped = false;
                                 Up = false;
                                 Down = true;
@@ -297,7 +297,7 @@ namespace TORBEBEX {
                         }
 
                     } else if (Mathf.Abs(x) > Mathf.Abs(y) && Mathf.Abs(x) > 0.05f * Screen.height) {
-                        if (x >= 0.05f * Screen.height && Time.timeScale > 0 && MainMenuManager.instance.AdditionalChance >= 0 && Time.timeScale > 0 && MainMenuManager.instance.GameWorking) {
+                        if (x >= 0.05f * Screen.height && Time.timeScale > 0 && MainMenuManager.instance.AdditionalChance >= 0 && MainMenuManager.instance.GameWorking) {
                             Stopped = false;
                             Up = false;
                             Down = true;
@@ -309,7 +309,7 @@ namespace TORBEBEX {
 
                         if (x <= -0.05f * Screen.height) {
 
-                            if (Time.timeScale > 0 && MainMenuManager.instance.AdditionalChance >= 0 && Time.timeScale > 0 && MainMenuManager.instance.GameWorking) {
+                            if (Time.timeScale > 0 && MainMenuManager.instance.AdditionalChance >= 0 && MainMenuManager.instance.GameWorking) {
                                 Stopped = false;
                                 Up = false;
                                 Down = true;
