@@ -130,7 +130,6 @@ public class Wheel : MonoBehaviour
                 {
                     transform.localPosition = FinalPoint;
                     transform.rotation = Quaternion.Euler(0, -90, rotationZ);
-                    rotationZ = rotationZ;
                     delay += Time.deltaTime;
                     if (delay > timer)
                     {
