@@ -7,7 +7,7 @@ public class MoneyButtonCheck : MonoBehaviour
     Button Money;
     Text texto;
 
-    public DateTime Current, TimeDiff1;
+    public DateTime Current, Midnight;
 
     void Start()
     {
@@ -15,7 +15,7 @@ public class MoneyButtonCheck : MonoBehaviour
         Money = GetComponent<Button>();
 
         // Countdown target is midnight starting tomorrow; Update moves it on with the date.
-        TimeDiff1 = DateTime.Today.AddDays(1);
+        Midnight = DateTime.Today.AddDays(1);
     }
     
     void Update()
@@ -23,10 +23,8 @@ public class MoneyButtonCheck : MonoBehaviour
         // Current time cut to whole seconds, so the countdown text has no fractional part.
         Current = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
 
-        TimeSpan TimeDiff = Current - GameManager.GM.Last;
-
-        TimeDiff1 = Current.Date.AddDays(1);
-        TimeSpan Timer = TimeDiff1 - Current;
+        Midnight = Current.Date.AddDays(1);
+        TimeSpan Timer = Midnight - Current;
 
         // The whole date is compared with the last claim.
         if (Current.Date != GameManager.GM.Last.Date)
